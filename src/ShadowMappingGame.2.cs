@@ -178,6 +178,7 @@ namespace ShadowMapping
                 GameSaveRequested = false;
             }
             HandleInput(gameTime);
+            player.Update();
 
             UpdateCamera(gameTime);//カメラの更新
             if (main_screen)

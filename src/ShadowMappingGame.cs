@@ -23,6 +23,8 @@ namespace ShadowMapping
         private const int shadowMapWidthHeight = 2048;
         private const int windowWidth = 1280;
         private const int windowHeight = 720;
+        // 地面の高さ。スタート地点、地上のゲートとパワーアップはこの高さに置く。
+        const float FLOOR = -29.0f;
         private int option_vol = 4;
         private int option_bgm_vol = 4;
 
@@ -158,6 +160,18 @@ namespace ShadowMapping
         int stage = 1;
         int stage_hanyo;
         Clear_Target clear_target;
+        /// <summary>
+        /// ステージクリアの条件。teki_no1 の敵を teki_count1 体（target_count が 2 なら、さらに
+        /// teki_no2 の敵を teki_count2 体）倒すとクリア。
+        /// </summary>
+        struct Clear_Target
+        {
+            public int target_count;
+            public int teki_no1;
+            public int teki_count1;
+            public int teki_no2;
+            public int teki_count2;
+        }
         int comp_target1;
         int comp_target2;
 
