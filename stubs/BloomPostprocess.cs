@@ -8,34 +8,20 @@ namespace BloomPostprocess
     public class BloomSettings
     {
         public readonly string Name;
-        public readonly float BloomThreshold;
-        public readonly float BlurAmount;
-        public readonly float BloomIntensity;
-        public readonly float BaseIntensity;
-        public readonly float BloomSaturation;
-        public readonly float BaseSaturation;
 
-        public BloomSettings(string name, float bloomThreshold, float blurAmount,
-                             float bloomIntensity, float baseIntensity,
-                             float bloomSaturation, float baseSaturation)
+        public BloomSettings(string name)
         {
             Name = name;
-            BloomThreshold = bloomThreshold;
-            BlurAmount = blurAmount;
-            BloomIntensity = bloomIntensity;
-            BaseIntensity = baseIntensity;
-            BloomSaturation = bloomSaturation;
-            BaseSaturation = baseSaturation;
         }
 
         public static BloomSettings[] PresetSettings =
         {
-            new BloomSettings("Default", 0.25f, 4, 1.25f, 1, 1, 1),
-            new BloomSettings("Soft", 0, 3, 1, 1, 1, 1),
-            new BloomSettings("Desaturated", 0.5f, 8, 2, 1, 0, 1),
-            new BloomSettings("Saturated", 0.25f, 4, 2, 1, 2, 0),
-            new BloomSettings("Blurry", 0, 2, 1, 0.1f, 1, 1),
-            new BloomSettings("Subtle", 0.5f, 2, 1, 1, 1, 1),
+            new BloomSettings("Default"),
+            new BloomSettings("Soft"),
+            new BloomSettings("Desaturated"),
+            new BloomSettings("Saturated"),
+            new BloomSettings("Blurry"),
+            new BloomSettings("Subtle"),
         };
     }
 
