@@ -397,8 +397,7 @@ namespace ShadowMapping
 
 					if (distance.HasValue)
 					{
-						// The range limit is taken per level model (index i), not per enemy.
-						if ((distance < teki_intersection[i]) && (distance < nearestDistance))
+						if ((distance < teki_intersection[t]) && (distance < nearestDistance))
 						{
 							se1 = true;
 							nearestDistance = distance.Value;
@@ -451,7 +450,7 @@ namespace ShadowMapping
 
 						if (distance.HasValue)
 						{
-							if ((distance < teki_intersection[i]) && (distance < nearestDistance))
+							if ((distance < teki_intersection[t]) && (distance < nearestDistance))
 							{
 								se2 = true;
 
@@ -506,7 +505,7 @@ namespace ShadowMapping
 
 						if (distance.HasValue)
 						{
-							if ((distance < teki_intersection[i]) && (distance < nearestDistance))
+							if ((distance < teki_intersection[t]) && (distance < nearestDistance))
 							{
 								se3 = true;
 

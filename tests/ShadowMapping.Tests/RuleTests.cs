@@ -1,4 +1,5 @@
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -117,6 +118,29 @@ public class RuleTests
             Take(5);
             Take(5);
             Assert.Equal(2, d.Get<int>("sgu"));
+        }
+    }
+
+    [Fact]
+    public void A_flyer_turns_from_a_wall_within_its_own_range_not_slot_0s()
+    {
+        using (var d = new Driver(JobTests.Save3))
+        {
+            JobTests.LoadStage(d, 3);
+            int e = d.Enemies(1)[0];
+            float[] range = d.Get<float[]>("teki_intersection");
+            Assert.Equal((60f, 180f), (range[0], range[e]));
+            d.Get<float[]>("teki_nowmoving")[e] = 1000f;
+            d.Get<float[]>("teki_kinshi_time")[e] = 0f;
+            Vector3 muki = d.Get<Vector3[]>("teki_muki")[e];
+            Vector3 right = Vector3.Cross(muki, Vector3.Up) * 200f, up = Vector3.Up * 200f;
+            // The wall stands 120 ahead of the sight point: beyond 60, within 180.
+            Vector3 c = d.Get<Vector3[]>("teki_pos")[e] + muki * 110f + new Vector3(0f, 15f, 0f);
+            var tag = (System.Collections.Generic.Dictionary<string, object>)d.Get<Model[]>("models")[0].Tag;
+            tag["Vertices"] = new[] { c - right - up, c + right - up, c + up };
+            d.Frames(1);
+            Assert.Equal(2, d.Get<int[]>("teki_moveptn")[e]);
+            Assert.NotEqual(0f, d.Get<float[]>("teki_kinshi_time")[e]);
         }
     }
 }
