@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
@@ -37,6 +38,9 @@ public partial class ShadowMappingGame
 
             //BGM
             Cue bgm;
+
+            // The cue last played under each SE name, so that StopSE reaches the playing sound.
+            Dictionary<string, Cue> se_cues = new Dictionary<string, Cue>();
 
             //ロード時に波形データを全部読み込んでいる。（ストリーム再生を使っていない）［エラーが出たら疑うところ］
             public Player(string name)
@@ -103,7 +107,6 @@ public partial class ShadowMappingGame
             public void Resume()
             {
                 category.Resume();
-                category.Stop(AudioStopOptions.Immediate);
             }
 
 
@@ -116,8 +119,8 @@ public partial class ShadowMappingGame
             /// </remarks>
             public void PlayBGM(string name)
             {
-                // The earlier cue reference is replaced without being stopped, so StopBGM reaches
-                // only the most recent BGM.
+                // The earlier BGM, playing or paused, is stopped before its reference is replaced.
+                StopBGM();
                 bgm = soundBank.GetCue(name);
                 bgm.Play();
             }
@@ -145,7 +148,6 @@ public partial class ShadowMappingGame
                 if (bgm != null)
                 {
                     bgm.Pause();
-                    StopBGM();
                 }
             }
 
@@ -170,6 +172,7 @@ public partial class ShadowMappingGame
                 // this exact sound later with StopSE_kai.
                 Cue se = soundBank.GetCue(name);
                 se.Play();
+                se_cues[name] = se;
                 return se;
             }
 
@@ -178,7 +181,8 @@ public partial class ShadowMappingGame
             /// </summary>
             public Cue StopSE(string name)
             {
-                Cue se = soundBank.GetCue(name);
+                Cue se;
+                se_cues.TryGetValue(name, out se);
                 if (se != null)
                 {
                     se.Stop(AudioStopOptions.Immediate);

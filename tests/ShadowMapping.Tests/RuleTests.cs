@@ -1,6 +1,9 @@
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using ShadowMapping;
 using Xunit;
 
 /// <summary>The rules the jobs rest on.</summary>
@@ -141,6 +144,26 @@ public class RuleTests
             d.Frames(1);
             Assert.Equal(2, d.Get<int[]>("teki_moveptn")[e]);
             Assert.NotEqual(0f, d.Get<float[]>("teki_kinshi_time")[e]);
+        }
+    }
+
+    [Fact]
+    public void Music_resumes_after_a_pause_and_a_sound_stops_by_its_name()
+    {
+        using (var d = new Driver())
+        {
+            var player = d.Get<ShadowMappingGame.Player>("player");
+            player.PlayBGM("bgm_main");
+            var music = (Cue)typeof(ShadowMappingGame.Player).GetField("bgm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
+            // IsStopped turns true on a stop only; the 50 ms placeholder ending leaves it false.
+            player.PauseBGM();
+            player.ResumeBGM();
+            player.Pause();
+            player.Resume();
+            Assert.False(music.IsStopped);
+            Cue sound = player.PlaySE("bgm_pinch");
+            player.StopSE("bgm_pinch");
+            Assert.True(sound.IsStopped);
         }
     }
 }
