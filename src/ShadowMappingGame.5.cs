@@ -978,7 +978,7 @@ namespace ShadowMapping {
             }
 
             // マニュアルページへ
-            if (maker_logo_life == 0 && title_screen == 1) {
+            if (maker_logo_life == 0 && title_screen == 1 && keyconfig == false) {
 
                 if (gamePadStateP1.Buttons.Back == ButtonState.Pressed || gamePadStateP2.Buttons.Back == ButtonState.Pressed || gamePadStateP3.Buttons.Back == ButtonState.Pressed || gamePadStateP4.Buttons.Back == ButtonState.Pressed || keyState.IsKeyDown(keyBack)) {
                     if (wait == 0) {
