@@ -352,9 +352,10 @@ namespace ShadowMapping
                     // ending screens.
                     if (main_screen == true && miss == 0 && gameover == 0 && hp > 0 && clear_screen == 0 && ending_screen == false)
                     {
-                        // The gamepad trigger fires this shot only when the craft is on the
-                        // ground. Shots while jumping are handled by the second block below.
-                        if ((jump_fg == 0 && gpState.Triggers.Right > 0.4) || (keyctrl && keyState.IsKeyDown(keyRB)))
+                        // The gamepad trigger or the fire key fires this shot only when the
+                        // craft is on the ground. Shots while jumping are handled by the second
+                        // block below.
+                        if (jump_fg == 0 && (gpState.Triggers.Right > 0.4 || (keyctrl && keyState.IsKeyDown(keyRB))))
                         {
                             if (shoot_waittime == 0)
                             {
