@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using ShadowMapping;
@@ -112,6 +113,12 @@ public class JobTests
             d.ToTitle();
             d.Press(Keys.F5);
             Assert.True(d.Get<bool>("keyconfig"));
+            // Back and Cancel, still bound, neither quit nor open the manual here (IExplore.exe is
+            // not on the tests' PATH, so starting it would throw).
+            d.Press(Keys.Escape);
+            object platform = typeof(Game).GetField("Platform", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(d.Game);
+            Assert.Equal(0, platform.GetType().GetField("_isExiting", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(platform));
+            d.Press(Keys.M);
             d.Press(Keys.F9);
             d.Press(Keys.F5);
             Assert.True(d.Get<bool>("keyconfig"));
@@ -152,6 +159,13 @@ public class JobTests
             d.Until(() => d.Get<int[]>("teki_life")[e] == 1);
             Assert.Equal(50, d.Get<int>("score"));
             Assert.Contains(true, d.Get<bool[]>("explosion_show"));
+            // In a jump the held fire key gives only the ground shot.
+            d.Until(() => d.Get<float>("shoot_waittime") == 0f);
+            d.Hold(Keys.LeftShift);
+            d.Frames(1);
+            d.Hold(Keys.Space);
+            d.Until(() => d.Get<float>("shoot_waittime_b") != 0f);
+            Assert.Equal(0f, d.Get<float>("shoot_waittime"));
         }
     }
 
