@@ -619,9 +619,9 @@ namespace ShadowMapping
                 // not a number.
                 spriteBatch.Draw(sprite, new Vector2(132, 643 + 52), new Rectangle(0, 266, (int)(((float)hp / (float)hpmax) * 80), 8), Color.White);
                 spriteBatch.Draw(ascii, new Vector2(136, 590 + 60), new Rectangle(190, 92, 81, 40), Color.White);
-                // On how-to-play page 2 a fixed 3 lives is shown as an example. In play a negative
+                // On how-to-play page 3 a fixed 3 lives is shown as an example. In play a negative
                 // zanki is not drawn.
-                if (title_screen == 6)
+                if (title_screen == 7)
                 {
                     NumDraw(200, 590 + 60, 3, 2);
                 }

@@ -467,7 +467,7 @@ namespace ShadowMapping
                 foreach (Microsoft.Xna.Framework.Graphics.Effect currentEffect in mesh.Effects)
                 {
                     currentEffect.CurrentTechnique = currentEffect.Techniques[techniqueName];
-                    currentEffect.Parameters["World"].SetValue(world);
+                    currentEffect.Parameters["World"].SetValue(transforms[mesh.ParentBone.Index] * world);
                     currentEffect.Parameters["View"].SetValue(view);
                     currentEffect.Parameters["Projection"].SetValue(projection);
                     currentEffect.Parameters["LightDirection"].SetValue(lightDir);
