@@ -37,7 +37,7 @@ namespace ShadowMapping {
             if (ActiveGP == 3) gpState = gamePadStateP3;
             if (ActiveGP == 4) gpState = gamePadStateP4;
 
-            keyState = Microsoft.Xna.Framework.Input.Keyboard.GetState();
+            keyState = Keyboard.GetState();
 
             // During gameplay, losing the active pad forces a pause. So does having keyboard
             // control off while no pad is connected at all. The paused check stops BeginPause from

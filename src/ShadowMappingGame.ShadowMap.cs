@@ -1,3 +1,6 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
 namespace ShadowMapping
 {
     public partial class ShadowMappingGame : Microsoft.Xna.Framework.Game
@@ -6,12 +9,12 @@ namespace ShadowMapping
         /// Every effect on the model must be an AlphaTestEffect, since the typed foreach casts each
         /// one and throws InvalidCastException otherwise. Uses the shared view and projection.
         /// </summary>
-        private void DrawFade(Microsoft.Xna.Framework.Graphics.Model model, Microsoft.Xna.Framework.Matrix world)
+        private void DrawFade(Model model, Matrix world)
         {
             // Draw the model.
-            foreach (Microsoft.Xna.Framework.Graphics.ModelMesh mesh in model.Meshes)
+            foreach (ModelMesh mesh in model.Meshes)
             {
-                foreach (Microsoft.Xna.Framework.Graphics.AlphaTestEffect effect in mesh.Effects)
+                foreach (AlphaTestEffect effect in mesh.Effects)
                 {
                     effect.World = world;
                     effect.View = view;
@@ -28,31 +31,31 @@ namespace ShadowMapping
         /// build their basis from a cross product with Up, and a vertical light would give a
         /// degenerate matrix.
         /// </summary>
-        private Microsoft.Xna.Framework.Matrix CreateLightViewProjectionMatrix()
+        private Matrix CreateLightViewProjectionMatrix()
         {
             // 光源の向きからライトビュー行列を作成。
-            Microsoft.Xna.Framework.Matrix lightViewMatrix = Microsoft.Xna.Framework.Matrix.CreateLookAt(Microsoft.Xna.Framework.Vector3.Zero, -lightDir, Microsoft.Xna.Framework.Vector3.Up);
+            Matrix lightViewMatrix = Matrix.CreateLookAt(Vector3.Zero, -lightDir, Vector3.Up);
 
             // カメラの視錐台を囲むバウンディング ボックスを作成。
-            Microsoft.Xna.Framework.Vector3[] frustumCorners = cameraFrustum.GetCorners();
+            Vector3[] frustumCorners = cameraFrustum.GetCorners();
 
             // ライト空間でのバウンディングボックスをタイトにするため、カメラの視錐台の頂点を予めライト空間に変換しておく。
             for (int i = 0; i < frustumCorners.Length; ++i)
             {
-                frustumCorners[i] = Microsoft.Xna.Framework.Vector3.Transform(frustumCorners[i], lightViewMatrix);
+                frustumCorners[i] = Vector3.Transform(frustumCorners[i], lightViewMatrix);
             }
 
             // 上記で作成したライト空間の頂点が入った配列を渡すことで、ライト空間におけるバウンディングボックスを作成。
-            Microsoft.Xna.Framework.BoundingBox lightSpaceBoundingBox = Microsoft.Xna.Framework.BoundingBox.CreateFromPoints(frustumCorners);
+            BoundingBox lightSpaceBoundingBox = BoundingBox.CreateFromPoints(frustumCorners);
 
             // バウンディングボックスの最大位置と最小位置の差からキューブの各辺の長さを求める。
-            Microsoft.Xna.Framework.Vector3 boxSize = lightSpaceBoundingBox.Max - lightSpaceBoundingBox.Min;
+            Vector3 boxSize = lightSpaceBoundingBox.Max - lightSpaceBoundingBox.Min;
 
             // バウンディングボックスの中心位置を求める。
-            Microsoft.Xna.Framework.Vector3 halfBoxSize = boxSize * 0.5f;
+            Vector3 halfBoxSize = boxSize * 0.5f;
             // X and Y stay centred because CreateOrthographic is centred on the eye, so a width of
             // boxSize.X and a height of boxSize.Y cover the box exactly.
-            Microsoft.Xna.Framework.Vector3 lightSpacePosition = lightSpaceBoundingBox.Min + halfBoxSize;
+            Vector3 lightSpacePosition = lightSpaceBoundingBox.Min + halfBoxSize;
             // View space looks down -Z, so putting the eye on the Min.Z face leaves every frustum
             // corner between the eye and boxSize.Z back toward the light. The near plane of
             // -boxSize.Z * 1.05 below reaches that side with 5% to spare, and the far plane
@@ -62,13 +65,13 @@ namespace ShadowMapping
             lightSpacePosition.Z = lightSpaceBoundingBox.Min.Z;  // これを行ってる理由がわからない。
 
             // バウンディングボックス中心のライト空間座標をワールド座標に変換し、ライトの位置を算出。
-            lightSpacePosition = Microsoft.Xna.Framework.Vector3.Transform(lightSpacePosition, Microsoft.Xna.Framework.Matrix.Invert(lightViewMatrix));
+            lightSpacePosition = Vector3.Transform(lightSpacePosition, Matrix.Invert(lightViewMatrix));
 
             // バウンディングボックスの中心とライトの向きから、ライトビュー行列を作成。
-            Microsoft.Xna.Framework.Matrix lightViewMatrix2 = Microsoft.Xna.Framework.Matrix.CreateLookAt(lightSpacePosition, lightSpacePosition - lightDir, Microsoft.Xna.Framework.Vector3.Up);
+            Matrix lightViewMatrix2 = Matrix.CreateLookAt(lightSpacePosition, lightSpacePosition - lightDir, Vector3.Up);
 
             // ライト射影行列を作成。
-            Microsoft.Xna.Framework.Matrix lightProjectionMatrix = Microsoft.Xna.Framework.Matrix.CreateOrthographic(boxSize.X, boxSize.Y, -boxSize.Z * 1.05f, boxSize.Z); // ライトのビューボリューム前後の値は余裕を持たせることでビューボリュームに収まらないワールド座標をシャドウマップに反映させる
+            Matrix lightProjectionMatrix = Matrix.CreateOrthographic(boxSize.X, boxSize.Y, -boxSize.Z * 1.05f, boxSize.Z); // ライトのビューボリューム前後の値は余裕を持たせることでビューボリュームに収まらないワールド座標をシャドウマップに反映させる
 
             // XNA uses row vectors, so view must come before projection in this product.
             return lightViewMatrix2 * lightProjectionMatrix;
@@ -81,7 +84,7 @@ namespace ShadowMapping
             GraphicsDevice.SetRenderTarget(shadowRenderTarget);
             // Cleared to white so texels that no model covers hold the maximum value in every
             // channel.
-            GraphicsDevice.Clear(Microsoft.Xna.Framework.Color.White);
+            GraphicsDevice.Clear(Color.White);
 
             // モデルの個数分、シャドウマップを作成。
             if (ziki_show && title_screen == 0)
@@ -98,10 +101,10 @@ namespace ShadowMapping
                 // This matrix and every other world matrix here must stay identical to those in
                 // DrawWithShadowMap, or shadows drift away from their models. The ship is rotated
                 // Z, then X, then Y, and lifted 10 units above model_pos.
-                world = Microsoft.Xna.Framework.Matrix.CreateRotationZ(model_Z_rot)
-                    * Microsoft.Xna.Framework.Matrix.CreateRotationX(model_X_rot)
-                    * Microsoft.Xna.Framework.Matrix.CreateRotationY(model_Y_rot)
-                    * Microsoft.Xna.Framework.Matrix.CreateTranslation(model_pos + new Microsoft.Xna.Framework.Vector3(0, 10, 0));
+                world = Matrix.CreateRotationZ(model_Z_rot)
+                    * Matrix.CreateRotationX(model_X_rot)
+                    * Matrix.CreateRotationY(model_Y_rot)
+                    * Matrix.CreateTranslation(model_pos + new Vector3(0, 10, 0));
                 DrawModel(test_model, true);   // シャドウマップを作成
                 // Reset right after the ship so the side units and everything drawn later do not
                 // inherit the damage flag.
@@ -122,7 +125,7 @@ namespace ShadowMapping
                 {
                     if (sgu_show[b])
                     {
-                        world = Microsoft.Xna.Framework.Matrix.CreateTranslation(sgu_pos[b]);
+                        world = Matrix.CreateTranslation(sgu_pos[b]);
                         DrawModel(sg_unit, true);
                     }
                 }
@@ -130,25 +133,25 @@ namespace ShadowMapping
 
             if (testmode1)
             {
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vec);
+                world = Matrix.CreateTranslation(testmode1_vec);
                 DrawModel(testModel, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecb);
+                world = Matrix.CreateTranslation(testmode1_vecb);
                 DrawModel(testModel, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecc);
+                world = Matrix.CreateTranslation(testmode1_vecc);
                 DrawModel(testModel, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecd);
+                world = Matrix.CreateTranslation(testmode1_vecd);
                 DrawModel(testModel, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vece);
+                world = Matrix.CreateTranslation(testmode1_vece);
                 DrawModel(testModel, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecf);
+                world = Matrix.CreateTranslation(testmode1_vecf);
                 DrawModel(testModel, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecg);
+                world = Matrix.CreateTranslation(testmode1_vecg);
                 DrawModel(test2Model, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vech);
+                world = Matrix.CreateTranslation(testmode1_vech);
                 DrawModel(test2Model, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_veci);
+                world = Matrix.CreateTranslation(testmode1_veci);
                 DrawModel(test2Model, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecj);
+                world = Matrix.CreateTranslation(testmode1_vecj);
                 DrawModel(test2Model, true);
             }
 
@@ -156,7 +159,7 @@ namespace ShadowMapping
             {
                 if (tama_show[a])
                 {
-                    world = Microsoft.Xna.Framework.Matrix.CreateRotationY(tama_rot[a]) * Microsoft.Xna.Framework.Matrix.CreateTranslation(tama_pos[a]);
+                    world = Matrix.CreateRotationY(tama_rot[a]) * Matrix.CreateTranslation(tama_pos[a]);
                     if (!tama_ground_type[a])
                     {
                         DrawModel(zidan, true);
@@ -179,7 +182,7 @@ namespace ShadowMapping
                     {
                         tama_light = true;
                     }
-                    world = Microsoft.Xna.Framework.Matrix.CreateRotationY(teki_tama_rotate) * Microsoft.Xna.Framework.Matrix.CreateTranslation(teki_tama_pos[a]);
+                    world = Matrix.CreateRotationY(teki_tama_rotate) * Matrix.CreateTranslation(teki_tama_pos[a]);
                     DrawModel(teki_tama, true);
                     tama_light = false;
                 }
@@ -200,15 +203,15 @@ namespace ShadowMapping
                     // of teki_Y_rot.
                     if (teki_no[a] == 4)
                     {
-                        world = Microsoft.Xna.Framework.Matrix.CreateRotationZ(teki_rotate[a]) * Microsoft.Xna.Framework.Matrix.CreateRotationY(teki_Y_rot[a]) * Microsoft.Xna.Framework.Matrix.CreateTranslation(teki_pos[a]);
+                        world = Matrix.CreateRotationZ(teki_rotate[a]) * Matrix.CreateRotationY(teki_Y_rot[a]) * Matrix.CreateTranslation(teki_pos[a]);
                     }
                     else if (teki_no[a] == 7)
                     {
-                        world = Microsoft.Xna.Framework.Matrix.CreateRotationY(teki_rotate[a]) * Microsoft.Xna.Framework.Matrix.CreateTranslation(teki_pos[a]);
+                        world = Matrix.CreateRotationY(teki_rotate[a]) * Matrix.CreateTranslation(teki_pos[a]);
                     }
                     else
                     {
-                        world = Microsoft.Xna.Framework.Matrix.CreateRotationY(teki_Y_rot[a]) * Microsoft.Xna.Framework.Matrix.CreateTranslation(teki_pos[a]);
+                        world = Matrix.CreateRotationY(teki_Y_rot[a]) * Matrix.CreateTranslation(teki_pos[a]);
                     }
                     // teki_modelno[a] must be a valid index into teki_model.
                     DrawModel(teki_model[teki_modelno[a]], true);
@@ -218,7 +221,7 @@ namespace ShadowMapping
             damage_effect = false;
             if (title_screen == 0)
             {
-                world = Microsoft.Xna.Framework.Matrix.Identity;
+                world = Matrix.Identity;
                 DrawModel(boxModel, true);
             }
 
@@ -227,24 +230,24 @@ namespace ShadowMapping
                 for (int a = 0; a < gate_pos.Length; a++)
                 {
                     // A gate at the exact origin is treated as an empty slot and is never drawn.
-                    if (gate_pos[a] != new Microsoft.Xna.Framework.Vector3(0, 0, 0))
+                    if (gate_pos[a] != new Vector3(0, 0, 0))
                     {
-                        world = Microsoft.Xna.Framework.Matrix.CreateRotationY(gate_rot[a]) * Microsoft.Xna.Framework.Matrix.CreateTranslation(gate_pos[a]);
+                        world = Matrix.CreateRotationY(gate_rot[a]) * Matrix.CreateTranslation(gate_pos[a]);
                         DrawModel(gate_sky, true);
                     }
                 }
             }
             if (debugtest)
             {
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testpos);
+                world = Matrix.CreateTranslation(testpos);
                 DrawModel(testModel, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testpos + Microsoft.Xna.Framework.Vector3.Up * 40);
+                world = Matrix.CreateTranslation(testpos + Vector3.Up * 40);
                 DrawModel(testModel, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testpos + cameraForward * 40);
+                world = Matrix.CreateTranslation(testpos + cameraForward * 40);
                 DrawModel(test2Model, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testpos + cameraRight * 40);
+                world = Matrix.CreateTranslation(testpos + cameraRight * 40);
                 DrawModel(test3Model, true);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testpos + flatFront * 40);
+                world = Matrix.CreateTranslation(testpos + flatFront * 40);
                 DrawModel(test4Model, true);
             }
 
@@ -281,42 +284,42 @@ namespace ShadowMapping
             // The screen stays white while maker_logo_life is above zero.
             if (maker_logo_life > 0)
             {
-                graphics.GraphicsDevice.Clear(Microsoft.Xna.Framework.Color.White);
+                graphics.GraphicsDevice.Clear(Color.White);
             }
             else
             {
-                graphics.GraphicsDevice.Clear(Microsoft.Xna.Framework.Color.Black);
+                graphics.GraphicsDevice.Clear(Color.Black);
             }                 // 画面クリア。
-            GraphicsDevice.SamplerStates[1] = Microsoft.Xna.Framework.Graphics.SamplerState.PointClamp; // ポイントサンプリングで「ドット感」を保持。
+            GraphicsDevice.SamplerStates[1] = SamplerState.PointClamp; // ポイントサンプリングで「ドット感」を保持。
 
             // The grid is drawn only in this pass, so it receives shadows but never casts them.
             if (title_screen == 0)
             {
-                world = Microsoft.Xna.Framework.Matrix.Identity;
+                world = Matrix.Identity;
                 DrawModel(gridModel, false);
             }
 
             if (testmode1)
             {
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vec);
+                world = Matrix.CreateTranslation(testmode1_vec);
                 DrawModel(testModel, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecb);
+                world = Matrix.CreateTranslation(testmode1_vecb);
                 DrawModel(testModel, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecc);
+                world = Matrix.CreateTranslation(testmode1_vecc);
                 DrawModel(testModel, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecd);
+                world = Matrix.CreateTranslation(testmode1_vecd);
                 DrawModel(testModel, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vece);
+                world = Matrix.CreateTranslation(testmode1_vece);
                 DrawModel(testModel, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecf);
+                world = Matrix.CreateTranslation(testmode1_vecf);
                 DrawModel(testModel, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecg);
+                world = Matrix.CreateTranslation(testmode1_vecg);
                 DrawModel(test2Model, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vech);
+                world = Matrix.CreateTranslation(testmode1_vech);
                 DrawModel(test2Model, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_veci);
+                world = Matrix.CreateTranslation(testmode1_veci);
                 DrawModel(test2Model, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testmode1_vecj);
+                world = Matrix.CreateTranslation(testmode1_vecj);
                 DrawModel(test2Model, false);
             }
 
@@ -334,10 +337,10 @@ namespace ShadowMapping
                     damage_effect = false;
                 }
 
-                world = Microsoft.Xna.Framework.Matrix.CreateRotationZ(model_Z_rot)
-                    * Microsoft.Xna.Framework.Matrix.CreateRotationX(model_X_rot)
-                    * Microsoft.Xna.Framework.Matrix.CreateRotationY(model_Y_rot)
-                    * Microsoft.Xna.Framework.Matrix.CreateTranslation(model_pos + new Microsoft.Xna.Framework.Vector3(0, 10, 0));
+                world = Matrix.CreateRotationZ(model_Z_rot)
+                    * Matrix.CreateRotationX(model_X_rot)
+                    * Matrix.CreateRotationY(model_Y_rot)
+                    * Matrix.CreateTranslation(model_pos + new Vector3(0, 10, 0));
                 DrawModel(test_model, false);
                 damage_effect = false;
                 sgu_show[0] = false;
@@ -354,7 +357,7 @@ namespace ShadowMapping
                 {
                     if (sgu_show[a])
                     {
-                        world = Microsoft.Xna.Framework.Matrix.CreateTranslation(sgu_pos[a]);
+                        world = Matrix.CreateTranslation(sgu_pos[a]);
                         DrawModel(sg_unit, false);
                     }
                 }
@@ -362,7 +365,7 @@ namespace ShadowMapping
             if (title_screen == 0)
             {
 
-                world = Microsoft.Xna.Framework.Matrix.Identity;
+                world = Matrix.Identity;
                 DrawModel(boxModel, false);
             }
 
@@ -370,9 +373,9 @@ namespace ShadowMapping
             {
                 for (int a = 0; a < gate_pos.Length; a++)
                 {
-                    if (gate_pos[a] != new Microsoft.Xna.Framework.Vector3(0, 0, 0))
+                    if (gate_pos[a] != new Vector3(0, 0, 0))
                     {
-                        world = Microsoft.Xna.Framework.Matrix.CreateRotationY(gate_rot[a]) * Microsoft.Xna.Framework.Matrix.CreateTranslation(gate_pos[a]);
+                        world = Matrix.CreateRotationY(gate_rot[a]) * Matrix.CreateTranslation(gate_pos[a]);
                         DrawModel(gate_sky, false);
                     }
                 }
@@ -381,7 +384,7 @@ namespace ShadowMapping
             {
                 if (tama_show[a])
                 {
-                    world = Microsoft.Xna.Framework.Matrix.CreateRotationY(tama_rot[a]) * Microsoft.Xna.Framework.Matrix.CreateTranslation(tama_pos[a]);
+                    world = Matrix.CreateRotationY(tama_rot[a]) * Matrix.CreateTranslation(tama_pos[a]);
                     if (!tama_ground_type[a])
                     {
                         DrawModel(zidan, false);
@@ -401,7 +404,7 @@ namespace ShadowMapping
                     {
                         tama_light = true;
                     }
-                    world = Microsoft.Xna.Framework.Matrix.CreateRotationY(teki_tama_rotate) * Microsoft.Xna.Framework.Matrix.CreateTranslation(teki_tama_pos[a]);
+                    world = Matrix.CreateRotationY(teki_tama_rotate) * Matrix.CreateTranslation(teki_tama_pos[a]);
                     DrawModel(teki_tama, false);
                     tama_light = false;
                 }
@@ -420,15 +423,15 @@ namespace ShadowMapping
                     }
                     if (teki_no[a] == 4)
                     {
-                        world = Microsoft.Xna.Framework.Matrix.CreateRotationZ(teki_rotate[a]) * Microsoft.Xna.Framework.Matrix.CreateRotationY(teki_Y_rot[a]) * Microsoft.Xna.Framework.Matrix.CreateTranslation(teki_pos[a]);
+                        world = Matrix.CreateRotationZ(teki_rotate[a]) * Matrix.CreateRotationY(teki_Y_rot[a]) * Matrix.CreateTranslation(teki_pos[a]);
                     }
                     else if (teki_no[a] == 7)
                     {
-                        world = Microsoft.Xna.Framework.Matrix.CreateRotationY(teki_rotate[a]) * Microsoft.Xna.Framework.Matrix.CreateTranslation(teki_pos[a]);
+                        world = Matrix.CreateRotationY(teki_rotate[a]) * Matrix.CreateTranslation(teki_pos[a]);
                     }
                     else
                     {
-                        world = Microsoft.Xna.Framework.Matrix.CreateRotationY(teki_Y_rot[a]) * Microsoft.Xna.Framework.Matrix.CreateTranslation(teki_pos[a]);
+                        world = Matrix.CreateRotationY(teki_Y_rot[a]) * Matrix.CreateTranslation(teki_pos[a]);
                     }
                     DrawModel(teki_model[teki_modelno[a]], false);
                 }
@@ -438,15 +441,15 @@ namespace ShadowMapping
 
             if (debugtest)
             {
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testpos);
+                world = Matrix.CreateTranslation(testpos);
                 DrawModel(testModel, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testpos + Microsoft.Xna.Framework.Vector3.Up * 40);
+                world = Matrix.CreateTranslation(testpos + Vector3.Up * 40);
                 DrawModel(testModel, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testpos + cameraForward * 40);
+                world = Matrix.CreateTranslation(testpos + cameraForward * 40);
                 DrawModel(test2Model, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testpos + cameraRight * 40);
+                world = Matrix.CreateTranslation(testpos + cameraRight * 40);
                 DrawModel(test3Model, false);
-                world = Microsoft.Xna.Framework.Matrix.CreateTranslation(testpos + flatFront * 40);
+                world = Matrix.CreateTranslation(testpos + flatFront * 40);
                 DrawModel(test4Model, false);
             }
         }
@@ -456,15 +459,15 @@ namespace ShadowMapping
         /// before each call and reset flags afterwards. Every effect on the model must define both
         /// techniques and the parameters named here.
         /// </summary>
-        private void DrawModel(Microsoft.Xna.Framework.Graphics.Model model, bool createShadowMap)
+        private void DrawModel(Model model, bool createShadowMap)
         {
             string techniqueName = createShadowMap ? "CreateShadowMap" : "DrawWithShadowMap";
-            Microsoft.Xna.Framework.Matrix[] transforms = new Microsoft.Xna.Framework.Matrix[model.Bones.Count];
+            Matrix[] transforms = new Matrix[model.Bones.Count];
             model.CopyAbsoluteBoneTransformsTo(transforms);
 
-            foreach (Microsoft.Xna.Framework.Graphics.ModelMesh mesh in model.Meshes)
+            foreach (ModelMesh mesh in model.Meshes)
             {
-                foreach (Microsoft.Xna.Framework.Graphics.Effect currentEffect in mesh.Effects)
+                foreach (Effect currentEffect in mesh.Effects)
                 {
                     currentEffect.CurrentTechnique = currentEffect.Techniques[techniqueName];
                     currentEffect.Parameters["World"].SetValue(transforms[mesh.ParentBone.Index] * world);
@@ -489,12 +492,12 @@ namespace ShadowMapping
         {
             // Opaque shows the stored values without blending, and PointClamp keeps each texel
             // sharp in the 128 x 128 preview.
-            spriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred,
-                Microsoft.Xna.Framework.Graphics.BlendState.Opaque,
-                Microsoft.Xna.Framework.Graphics.SamplerState.PointClamp,
+            spriteBatch.Begin(SpriteSortMode.Deferred,
+                BlendState.Opaque,
+                SamplerState.PointClamp,
                 null,
                 null);
-            spriteBatch.Draw(shadowRenderTarget, new Microsoft.Xna.Framework.Rectangle(0, 0, 128, 128), Microsoft.Xna.Framework.Color.White);
+            spriteBatch.Draw(shadowRenderTarget, new Rectangle(0, 0, 128, 128), Color.White);
             spriteBatch.End();
 
             // Unbinds the shadow map so it is no longer set as a texture when it becomes the
@@ -502,7 +505,7 @@ namespace ShadowMapping
             GraphicsDevice.Textures[0] = null;
             // SpriteBatch leaves slot 0 at PointClamp, so it is put back to LinearWrap, the XNA
             // default, for later draws.
-            GraphicsDevice.SamplerStates[0] = Microsoft.Xna.Framework.Graphics.SamplerState.LinearWrap;
+            GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
         }
     }
 }
