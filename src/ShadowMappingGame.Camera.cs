@@ -287,7 +287,7 @@ namespace ShadowMapping
 
                                         }
                                     }
-                                    se_teki_shoot.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_teki_shoot.Play(option_vol * 0.1f, 0, 0);
 
 
 
@@ -359,7 +359,7 @@ namespace ShadowMapping
                         {
                             if (shoot_waittime == 0)
                             {
-                                se_shoot.Play((float)option_vol * 0.1F, 0, 0);
+                                se_shoot.Play(option_vol * 0.1f, 0, 0);
                                 // Any action by the player hides the target arrows for the rest of
                                 // the stage. The same line appears in every input branch below.
                                 yazirushi_open = false;
@@ -369,7 +369,7 @@ namespace ShadowMapping
                                 if (tuto == 12 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
 
                                 //弾
@@ -753,14 +753,14 @@ namespace ShadowMapping
                         {
                             if (shoot_waittime_b == 0)
                             {
-                                se_shoot_b.Play((float)option_vol * 0.1F, 0, 0);
+                                se_shoot_b.Play(option_vol * 0.1f, 0, 0);
                                 yazirushi_open = false;
 
                                 //tuto
                                 if (tuto == 13 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
                                 
 
@@ -925,7 +925,7 @@ namespace ShadowMapping
                                 if (tuto == 1 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
 
                                 // Both sticks forward move straight ahead at 0.25 units per ms, so
@@ -951,7 +951,7 @@ namespace ShadowMapping
                                 if (tuto == 8 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
 
                                 // One stick alone gives a slower drive of 0.2 units per ms with a
@@ -974,7 +974,7 @@ namespace ShadowMapping
                                 if (tuto == 7 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
 
                                 model_pos = model_pos + cameraForward * timeDifference * 0.2f;
@@ -994,7 +994,7 @@ namespace ShadowMapping
                                 if (tuto == 2 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
 
                                 // Both sticks back reverse at the same 0.25 units per ms.
@@ -1017,7 +1017,7 @@ namespace ShadowMapping
                                 if (tuto == 10 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
 
                                 yazirushi_open = false;
@@ -1039,7 +1039,7 @@ namespace ShadowMapping
                                 if (tuto == 9 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
 
                                 yazirushi_open = false;
@@ -1060,7 +1060,7 @@ namespace ShadowMapping
                                 if (tuto == 4 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
                                 katamukiLR = 1;
                                 katamukiUD = 0;
@@ -1083,7 +1083,7 @@ namespace ShadowMapping
                                 if (tuto == 3 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
                                 katamukiLR = 2;
                                 katamukiUD = 0;
@@ -1107,7 +1107,7 @@ namespace ShadowMapping
                                 if (tuto == 6 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
                                 // Sticks pushed in opposite directions spin the craft in place at
                                 // 0.002 rad per ms, about 115 degrees per second, with no
@@ -1128,7 +1128,7 @@ namespace ShadowMapping
                                 if (tuto == 5 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
                                 turn = -timeDifference * 0.002f;
 
@@ -1152,10 +1152,10 @@ namespace ShadowMapping
                                 if (tuto == 11 && tuto_time == 1000)
                                 {
                                     tuto_time = 9999;
-                                    se_enter.Play((float)option_vol * 0.1F, 0, 0);
+                                    se_enter.Play(option_vol * 0.1f, 0, 0);
                                 }
 
-                                se_jump.Play((float)option_vol * 0.1F, 0, 0);
+                                se_jump.Play(option_vol * 0.1f, 0, 0);
                                 // The reticle is reset for each jump. Its screen position is set
                                 // slightly above centre, and its base point sits 160 units ahead
                                 // of the craft.

@@ -134,7 +134,7 @@ namespace ShadowMapping
                                                 // The two target checks are independent. Each adds
                                                 // 500 points and counts toward the stage clear in
                                                 // CheckStageClear.
-                                                if (teki_no[j] == (int)clear_target.teki_no1)
+                                                if (teki_no[j] == clear_target.teki_no1)
                                                 {
                                                     comp_target1++;
                                                     target_dest = 0.001f;
@@ -142,7 +142,7 @@ namespace ShadowMapping
                                                     score += 500;
                                                     stagescore += 500;
                                                 }
-                                                if (clear_target.target_count == 2 && teki_no[j] == (int)clear_target.teki_no2)
+                                                if (clear_target.target_count == 2 && teki_no[j] == clear_target.teki_no2)
                                                 {
                                                     comp_target2++;
                                                     target_dest = 0.001f;
@@ -478,7 +478,7 @@ namespace ShadowMapping
                                                         }
                                                         break;
                                                 }
-                                                if (teki_no[j] == (int)clear_target.teki_no1)
+                                                if (teki_no[j] == clear_target.teki_no1)
                                                 {
                                                     comp_target1++;
                                                     target_dest = 0.001f;
@@ -486,7 +486,7 @@ namespace ShadowMapping
                                                     score += 500;
                                                     stagescore += 500;
                                                 }
-                                                if (clear_target.target_count == 2 && teki_no[j] == (int)clear_target.teki_no2)
+                                                if (clear_target.target_count == 2 && teki_no[j] == clear_target.teki_no2)
                                                 {
                                                     comp_target2++;
                                                     target_dest = 0.001f;

@@ -21,8 +21,6 @@ namespace ShadowMapping
         /// </summary>
         protected override void Draw(GameTime gameTime)
         {
-            TimeSpan elapsedTime = gameTime.ElapsedGameTime;
-
 
             // Set on every Draw call, so it turns true after the first frame has been drawn.
             gamekaishi_ok = true;
@@ -1040,7 +1038,7 @@ namespace ShadowMapping
                         dry = keyconfig_yazi - 5;
                     }
                     // The d1 * 15 offset makes the cursor nudge with the onoff animation.
-                    spriteBatch.Draw(keys, new Vector2(drx + (float)d1 * 15, (float)350 + dry * 50), new Rectangle(48, 96, 96, 96), Color.White);
+                    spriteBatch.Draw(keys, new Vector2(drx + d1 * 15, 350 + dry * 50), new Rectangle(48, 96, 96, 96), Color.White);
                 }
             }
 
@@ -1114,7 +1112,7 @@ namespace ShadowMapping
                   
                   // The cursor steps 60 pixels per select_titlemenu, matching the 60-pixel spacing
                   // of the four menu lines, and bobs 8 pixels with d1.
-                  spriteBatch.Draw(sprite, new Vector2(514 + ((float)d1 * 8), 320 + 60 * select_titlemenu), 
+                  spriteBatch.Draw(sprite, new Vector2(514 + d1 * 8, 320 + 60 * select_titlemenu), 
                   new Rectangle(0, 280, 122, 70), Color.White);
             }
 
@@ -1193,7 +1191,7 @@ namespace ShadowMapping
 
                   // option_yubi_y picks the row. Rows are 60 pixels apart, matching the SE line at
                   // 290 and the BGM line at 350.
-                  spriteBatch.Draw(sprite, new Vector2(190 + ((float)d1 * 14), 290 + 60 * option_yubi_y),
+                  spriteBatch.Draw(sprite, new Vector2(190 + d1 * 14, 290 + 60 * option_yubi_y),
                   new Rectangle(0, 280, 122, 70), Color.White);
 
             }
@@ -1267,7 +1265,7 @@ namespace ShadowMapping
 
                 // The level cursor steps 50 pixels per select_titlemenu, matching the 50-pixel row
                 // spacing of the table.
-                spriteBatch.Draw(sprite, new Vector2(288 + ((float)d1 * 8), 220 + 50 * select_titlemenu),
+                spriteBatch.Draw(sprite, new Vector2(288 + d1 * 8, 220 + 50 * select_titlemenu),
                 new Rectangle(0, 280, 122, 70), Color.White);
 
             }

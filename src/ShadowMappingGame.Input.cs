@@ -23,8 +23,6 @@ namespace ShadowMapping {
         /// </summary>
         private void HandleInput(GameTime gameTime) {
 
-            var elapsedTime = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-
             GamePadState gamePadStateP1 = GamePad.GetState(PlayerIndex.One);
             GamePadState gamePadStateP2 = GamePad.GetState(PlayerIndex.Two);
             GamePadState gamePadStateP3 = GamePad.GetState(PlayerIndex.Three);
