@@ -897,9 +897,9 @@ namespace ShadowMapping
 
 
                             //画面隅っぽでも動けるようにする作戦
-                            if (syojun_pos.Y > 720)
+                            if (syojun_pos.Y > windowHeight)
                             {
-                                float ue = syojun_pos.Y - 720;
+                                float ue = syojun_pos.Y - windowHeight;
                                 syojun_vec3_base = syojun_vec3_base + (KaitenVector * ue);
                             }
 

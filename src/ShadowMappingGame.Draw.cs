@@ -132,7 +132,7 @@ namespace ShadowMapping
             // The start point and guide arrows are drawn only on the main screen.
             if (main_screen == true)
             {
-                DrawFade(startpoint, Matrix.CreateTranslation(0, -29, 0));
+                DrawFade(startpoint, Matrix.CreateTranslation(0, FLOOR, 0));
                 if (yazirushi_open == true)
                 {
                     for (int a = 0; a < yazirushi_show.Length; a++)

@@ -170,7 +170,7 @@ namespace ShadowMapping
                 gate_rot[0] = MathHelper.ToRadians(180.0f);
                 gate_pos[1] = new Vector3(1050.0f, 240.0f, 844.0f);
                 gate_rot[1] = MathHelper.ToRadians(0.0f);
-                gate_pos[2] = new Vector3(1100.0f, -29.0f, 2035.0f);
+                gate_pos[2] = new Vector3(1100.0f, FLOOR, 2035.0f);
                 gate_rot[2] = MathHelper.ToRadians(180.0f);
 
                 gate_pos[3] = new Vector3(-735.0f, 240.0f, 1773.0f);
@@ -201,7 +201,7 @@ namespace ShadowMapping
                 clear_target.teki_count2 = 0;
 
                 //パワーアップ
-                powerup_pos[0] = new Vector3(2613.0f, -29.0f, -1715.0f);
+                powerup_pos[0] = new Vector3(2613.0f, FLOOR, -1715.0f);
                 powerup_show[0] = 0.001f;  //0.はアニメパターン(循環していくので数が多く難しいね)
                 powerup_syurui[0] = 4;
                 powerup_pos[1] = new Vector3(-2856.0f, 400.0f, 640.0f);
@@ -334,7 +334,7 @@ namespace ShadowMapping
                 clear_target.teki_count2 = 0;
 
                 //パワーアップ
-                powerup_pos[0] = new Vector3(1257.0f, -29.0f, 0.0f);
+                powerup_pos[0] = new Vector3(1257.0f, FLOOR, 0.0f);
                 powerup_show[0] = 0.001f;  //0.はアニメパターン(循環していくので数が多く難しいね)
                 powerup_syurui[0] = 4;
 
@@ -375,13 +375,13 @@ namespace ShadowMapping
                 clear_target.teki_count2 = 0;
 
                 //パワーアップ
-                powerup_pos[0] = new Vector3(-3735.0f, -29.0f, 6087.0f);
+                powerup_pos[0] = new Vector3(-3735.0f, FLOOR, 6087.0f);
                 powerup_show[0] = 0.001f;  //0.はアニメパターン(循環していくので数が多く難しいね)
                 powerup_syurui[0] = 4;
-                powerup_pos[1] = new Vector3(-3735.0f, -29.0f, -1893.0f);
+                powerup_pos[1] = new Vector3(-3735.0f, FLOOR, -1893.0f);
                 powerup_show[1] = 0.001f;  //0.はアニメパターン(循環していくので数が多く難しいね)
                 powerup_syurui[1] = 4;
-                powerup_pos[2] = new Vector3(3837.0f, -29.0f, 1706.0f);
+                powerup_pos[2] = new Vector3(3837.0f, FLOOR, 1706.0f);
                 powerup_show[2] = 0.001f;  //0.はアニメパターン(循環していくので数が多く難しいね)
                 powerup_syurui[2] = 4;
 
